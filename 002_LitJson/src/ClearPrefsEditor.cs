@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty ScriptableObject; it declares no fields or methods.
+/// </summary>
+public class ClearPrefsEditor : ScriptableObject
+{
+}

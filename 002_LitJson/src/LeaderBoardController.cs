@@ -1,0 +1,169 @@
+using System.Collections;
+using System.Text.RegularExpressions;
+using System.Collections.Generic;
+using UnityEngine;
+using System;
+using LitJson;
+
+public class LeaderBoardController : MonoBehaviour {
+    private List<Score> forAllTime;
+    private List<Score> for30Days;
+    private List<Score> for7Days;
+    [SerializeField] private GameObject GUI;
+    [SerializeField] private bool isNeedToLoad;
+    public static LeaderBoardController instance;
+    // Use this for initialization
+    void Awake() {
+        forAllTime = new List<Score>();
+        for30Days = new List<Score>();
+        for7Days = new List<Score>();
+        instance = this;
+    }
+
+	/// <summary>
+	/// Loads only when isNeedToLoad is set and a network is reachable. Otherwise the three lists
+	/// stay empty, as created in Awake.
+	/// </summary>
+	void Start () {
+        if (isNeedToLoad) {
+            if (Application.internetReachability != NetworkReachability.NotReachable) {
+                // The three requests run side by side and may finish in any order. Each getter
+                // returns an empty list until its own request succeeds.
+                StartCoroutine(StartForAllTime());
+                StartCoroutine(StartFor30Days());
+                StartCoroutine(StartFor7Days());
+            }        
+        }
+    }
+
+    public void OpenGUI() {
+        GUI.SetActive(true);
+    }
+
+    public void CloseGUI() {
+        GUI.SetActive(false);
+    }
+
+    IEnumerator StartForAllTime() {
+        string url = "http://dreamlo.com/lb/YOUR_PUBLIC_CODE_ALL_TIME/json/10";
+        WWW www = new WWW(url);
+        yield return www;
+
+        // On error the previous list is kept and the error is only logged.
+        if (www.error == null) {
+            forAllTime = Processjson(www.text);
+        }
+        else {
+            Debug.Log("ERROR: " + www.error);
+        }
+    }
+
+    IEnumerator StartFor30Days() {
+        string url = "http://dreamlo.com/lb/YOUR_PUBLIC_CODE_30_DAYS/json/10";
+        WWW www = new WWW(url);
+        yield return www;
+
+        if (www.error == null) {
+            for30Days = Processjson(www.text);
+        }
+        else {
+            Debug.Log("ERROR: " + www.error);
+        }
+    }
+
+    IEnumerator StartFor7Days() {
+        string url = "http://dreamlo.com/lb/YOUR_PUBLIC_CODE_7_DAYS/json/10";
+        WWW www = new WWW(url);
+        yield return www;
+
+        if (www.error == null) {
+            for7Days = Processjson(www.text);
+        }
+        else {
+            Debug.Log("ERROR: " + www.error);
+        }
+    }
+
+    List<Score> Processjson(string jsonString) {
+        JsonData jsonvale = JsonMapper.ToObject(jsonString);
+        List<Score> scorArray = new List<Score>();
+
+        // When the count is 1, entry is read as a single object. Otherwise entry is indexed as an
+        // array.
+        int count = Regex.Matches(jsonString, "name").Count;
+        // A board with no leaderboard data yields an empty list.
+        if (jsonvale["dreamlo"]["leaderboard"] == null) {
+            return scorArray;
+        }
+        if (count == 1) {
+            // Score arrives as text; a value that is not an integer makes Convert.ToInt32 throw.
+            scorArray.Add(new Score(jsonvale["dreamlo"]["leaderboard"]["entry"]["name"].ToString(), Convert.ToInt32(jsonvale["dreamlo"]["leaderboard"]["entry"]["score"].ToString())));
+            return scorArray;
+        }
+        for (int i = 0; i < jsonvale["dreamlo"]["leaderboard"]["entry"].Count; i++) {
+            
+            scorArray.Add(new Score(jsonvale["dreamlo"]["leaderboard"]["entry"][i]["name"].ToString(), Convert.ToInt32(jsonvale["dreamlo"]["leaderboard"]["entry"][i]["score"].ToString())));
+        }
+        
+        return scorArray;
+
+    }
+
+    public void SubmitResult(string name, int score) {
+        // The same result is sent to all three boards, each through its own add URL. The sends are
+        // independent, so one can fail while the others succeed.
+        StartCoroutine(SendResult("http://dreamlo.com/lb/YOUR_PRIVATE_CODE_ALL_TIME/add/", name, score));
+        StartCoroutine(SendResult("http://dreamlo.com/lb/YOUR_PRIVATE_CODE_30_DAYS/add/", name, score));
+        StartCoroutine(SendResult("http://dreamlo.com/lb/YOUR_PRIVATE_CODE_7_DAYS/add/", name, score));
+    }
+
+    /// <summary>
+    /// The name is URL-escaped before it goes into the path. A null or empty name is passed through
+    /// unchanged. The score is appended after a slash, e.g. name "Bob" and 42 give
+    /// ".../add/Bob/42".
+    /// </summary>
+    private IEnumerator SendResult(string URL, string name, int score) {
+        string safeName = string.IsNullOrEmpty(name) ? name : WWW.EscapeURL(name);
+        string url = URL + safeName + "/" + score;
+        WWW www = new WWW(url);
+        yield return www;
+
+        if (www.error == null) {
+            Debug.Log("OK");
+        }
+        else {
+            Debug.Log("ERROR: " + www.error);
+        }
+    }
+
+    /// <summary>
+    /// Returns the stored list itself; a finished load replaces it with a new list.
+    /// </summary>
+    public List<Score> GetScoresAllTime() {
+        return forAllTime;
+    }
+    public List<Score> GetScoresFor30Days() {
+        return for30Days;
+    }
+    public List<Score> GetScoresFor7Days() {
+        return for7Days;
+    }
+}
+
+public class Score {
+    private int score;
+    private string name;
+
+    public Score(string name, int score) {
+        this.name = name;
+        this.score = score;
+    }
+
+    public string GetName() {
+        return name;
+    }
+    public int GetScore() {
+        return score;
+    }
+
+}

@@ -1,0 +1,35 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+
+/// <summary>
+/// Shows the popup text and plays its animation whenever any order reports done.
+/// </summary>
+public class OrderGameManager : MonoBehaviour {
+    [SerializeField]
+    private Text Description;
+    private Animator anim;
+
+
+    private void OnEnable() {
+        anim = GetComponent<Animator>();
+        EventManager.AddListener("OnOrderDone", new EventHandlerArg(OnEventDone));
+    }
+
+    private void OnEventDone(object obj) {
+        // The argument is the description string sent with "OnOrderDone"; any other type throws on
+        // this cast.
+        String Description_EN = (String)obj;
+        this.Description.text = Description_EN;
+        PlayAnimation();
+    }
+
+    private void PlayAnimation() {
+        anim.SetTrigger("Play");
+    }
+
+    private void OnDisable() {
+        EventManager.RemoveListener("OnOrderDone", new EventHandlerArg(OnEventDone));
+    }
+}

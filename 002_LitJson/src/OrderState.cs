@@ -1,0 +1,4 @@
+/// <summary>
+/// Done is zero, so an unset OrderState reads as Done.
+/// </summary>
+public enum OrderState {Done, Inactive, Active}

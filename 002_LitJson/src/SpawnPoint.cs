@@ -1,0 +1,47 @@
+using UnityEngine;
+
+public class SpawnPoint : MonoBehaviour
+{
+    [SerializeField] GameObject[] stickmans;
+
+    float tempTime;
+
+    [SerializeField] bool IsSpawnToRight;
+
+    void Start()
+    {
+    }
+
+    void Update()
+    {
+        if(tempTime > 0)
+        {
+            tempTime -= Time.deltaTime;
+        }
+        else
+        {
+            // Integer Random.Range excludes the maximum, so the wait is 2, 3 or 4 seconds.
+            tempTime = Random.Range(2, 5);
+
+            SpawnRandomStickman();
+        }
+    }
+
+    void SpawnRandomStickman()
+    {
+        // Each prefab is picked with equal chance; the array must not be empty.
+        int randomIndex = Random.Range(0, stickmans.Length);
+
+        StickmanMove stickman = stickmans[randomIndex].Spawn(transform.position).GetComponent<StickmanMove>();
+
+        // Each spawn point sends every stickman in one fixed direction.
+        if(IsSpawnToRight)
+        {
+            stickman.GoRight();
+        }
+        else
+        {
+            stickman.GoLeft();
+        }
+    }
+}

@@ -1,0 +1,1 @@
+public enum SuperOrderState { Done, Inactive, Active }
