@@ -10,10 +10,11 @@ public class BloodSplash : MonoBehaviour {
     private ParticleSystem blood;
     void OnEnable() {
         blood.Play();
+        StartCoroutine(CleanUp());
     }
 	
 	 /// <summary>
-	 /// Recycles the object after 3 seconds once started.
+	 /// Recycles the object 3 seconds after each enable.
 	 /// </summary>
 	 IEnumerator CleanUp()
     {

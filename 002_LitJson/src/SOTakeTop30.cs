@@ -64,7 +64,7 @@ public class SOTakeTop30 : MonoBehaviour, ISuperOrder
         MoneyManager.instance.AddMoney(Reward);
 
 
-        EventManager.Invoke("OnSuperOrderDone",GetDescription());
+        EventManager.Invoke("OnOrderDone",GetDescription());
     }
 
     public void SetActive()

@@ -62,7 +62,7 @@ public class SOTakeTop7 : MonoBehaviour, ISuperOrder
         MoneyManager.instance.AddMoney(Reward);
 
 
-        EventManager.Invoke("OnSuperOrderDone",GetDescription());
+        EventManager.Invoke("OnOrderDone",GetDescription());
     }
 
     public void SetActive()

@@ -139,7 +139,7 @@ public class StickmanHealth : MonoBehaviour
         {
             EventManager.Invoke("OnSwatKilled");
         }
-        if (cal == Caliber.Cal_12x70)
+        if (cal == Caliber.Cal_12)
         {
             EventManager.Invoke("OnStickmanKillWithShotgun");
         }

@@ -154,7 +154,7 @@ public class StickmanPart : MonoBehaviour, IDamagable
         if (currentPart == StickmanParts.Head)
         {
             EventManager.Invoke("OnStickmanHeadshot");
-            if (myCal == Caliber.Cal_12x70)
+            if (myCal == Caliber.Cal_12)
             {
                 EventManager.Invoke("OnStickmanHeadshotWithShotgun");
             }

@@ -97,6 +97,12 @@ public class Weapon : MonoBehaviour
                     isB = true;
                 }
                 break;
+            case WeaponName.BarretM82:
+                if (PlayerPrefs.GetInt("BarretM82Bought", 0) == 1)
+                {
+                    isB = true;
+                }
+                break;
         }
         return isB;
     }

@@ -2,11 +2,11 @@ using UnityEngine;
 
 namespace SuperBlur {
 /// <summary>
-/// This sets where the blur is rendered: Screen, UI, or only UI.
+/// This sets where the blur is rendered: Fullscreen, UI, or only UI.
 /// </summary>
 public enum RenderMode
 {
-    Screen,
+    Fullscreen,
     UI,
     OnlyUI,
 }
