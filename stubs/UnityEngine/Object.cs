@@ -89,7 +89,11 @@ namespace UnityEngine
                 }
             }
             Engine.loading = wasLoading;
-            if (!wasLoading)
+            if (wasLoading)
+            {
+                Engine.pendingWake.AddRange(copies);
+            }
+            else
             {
                 Engine.WakeAll(copies);
             }

@@ -31,28 +31,21 @@ public abstract class EngineTest : IDisposable
     /// <summary>A new object with one component whose fields are set by name.</summary>
     protected static T Add<T>(string name, params object[] fields) where T : Component
     {
-        return With(new GameObject(name).AddComponent<T>(), fields);
+        return Scenes.Make<T>(name, null, fields);
     }
 
-    /// <summary>Sets fields given as name, value pairs.</summary>
     protected static T With<T>(T target, params object[] fields)
     {
-        for (int i = 0; i < fields.Length; i += 2)
-        {
-            Engine.Set(target, (string)fields[i], fields[i + 1]);
-        }
-        return target;
+        return Scenes.With(target, fields);
     }
 
     protected static Text Label(string name)
     {
-        return new GameObject(name).AddComponent<Text>();
+        return Scenes.Label(name);
     }
 
     protected static GameObject Panel(string name, bool active = false)
     {
-        GameObject panel = new GameObject(name);
-        panel.SetActive(active);
-        return panel;
+        return Scenes.Panel(name, active);
     }
 }
