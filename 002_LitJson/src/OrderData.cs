@@ -44,11 +44,10 @@ public class OrderData : MonoBehaviour, IOrder {
         if (currentState == OrderState.Active) {
             EventManager.RemoveListener(OrderEventName, new EventHandler(OnEventDone));
         }
-        // The count is not cleared here, so SaveData below still stores the old count and LoadData
-        // can read the order as Done.
+        // The count is cleared too, so an order picked again on a later day starts from zero.
+        now = 0;
         currentState = OrderState.Inactive;
-        // The key is the event name followed by the id twice, e.g. "Kill" and 7 give "Kill77";
-        // SaveData writes it again just after.
+        // The key is the event name followed by the id twice, e.g. "Kill" and 7 give "Kill77".
         PlayerPrefs.SetInt(OrderEventName + id + id, 0);
         PlayerPrefs.Save();
         SaveData();

@@ -67,7 +67,8 @@ public class SOBarretM82 : MonoBehaviour, ISuperOrder {
         } else {
             currentState = SuperOrderState.Inactive;
         }
-        // Clears the count, but SaveData below writes now again straight after.
+        // Clears the count, so a reactivated order starts from zero.
+        now = 0;
         PlayerPrefs.SetInt("Barret", 0);
         PlayerPrefs.Save();
         SaveData();

@@ -55,9 +55,11 @@ public class SOData : MonoBehaviour, ISuperOrder {
         if (currentState == SuperOrderState.Active) {
             EventManager.RemoveListener(OrderEventName, new EventHandler(OnEventDone));
         }
-        // The isRepeatable flag is ignored here: every reset makes it Inactive, and a full count
-        // makes it load as Done again.
-        currentState = SuperOrderState.Inactive;
+        // A non-repeatable order that is Done stays Done through a reset; the count starts again.
+        if (isRepeatable || currentState != SuperOrderState.Done) {
+            currentState = SuperOrderState.Inactive;
+        }
+        now = 0;
         // Count key is the event name plus the id four times, e.g. "Win" and 3 give "Win3333"; the
         // state key uses it five times.
         PlayerPrefs.SetInt(OrderEventName + id + id + id + id, 0);

@@ -65,7 +65,8 @@ public class SOShare : MonoBehaviour, ISuperOrder {
         } else {
             currentState = SuperOrderState.Inactive;
         }
-        // Clears the shared flag/count key before SaveData writes now back into it.
+        // Clears the shared flag/count key, so a reactivated order starts from zero.
+        now = 0;
         PlayerPrefs.SetInt("OnSocialShare", 0);
         PlayerPrefs.Save();
         SaveData();

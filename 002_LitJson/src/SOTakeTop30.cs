@@ -93,8 +93,8 @@ public class SOTakeTop30 : MonoBehaviour, ISuperOrder
         else
             currentState = SuperOrderState.Inactive;
 
-        // Progress is cleared before SaveData, which then writes the current now value under the
-        // same key.
+        // Clears progress so a reactivated order starts from zero.
+        now = 0;
         PlayerPrefs.SetInt("Top30",0);
         PlayerPrefs.Save();
         SaveData();

@@ -91,6 +91,7 @@ public class SOTakeTop7 : MonoBehaviour, ISuperOrder
             currentState = SuperOrderState.Inactive;
 
         // Clears progress so a reactivated order starts from zero.
+        now = 0;
         PlayerPrefs.SetInt("Top7",0);
         PlayerPrefs.Save();
         SaveData();
