@@ -270,7 +270,7 @@ public class StreetRoundTests : EngineTest
     private static WeaponData Gun(WeaponName name, Caliber caliber, params object[] fields)
     {
         WeaponData gun = Add<WeaponData>(name.ToString(), "myName", name, "myCaliber", caliber, "FireRate", 10,
-            "pauseBetweenClick", 0.1f, "Damage", 4, "isBought", true);
+            "pauseBetweenClick", 0.11f, "Damage", 4, "isBought", true);
         return With(gun, fields);
     }
 
