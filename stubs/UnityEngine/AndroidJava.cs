@@ -24,11 +24,6 @@ namespace UnityEngine
             this.type = type;
         }
 
-        public void Call(string methodName, params object[] args)
-        {
-            Invoke(instance, methodName, args, BindingFlags.Public | BindingFlags.Instance);
-        }
-
         public T Call<T>(string methodName, params object[] args)
         {
             return ToResult<T>(Invoke(instance, methodName, args, BindingFlags.Public | BindingFlags.Instance));

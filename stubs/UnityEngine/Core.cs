@@ -14,7 +14,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get; internal set; }
-        public static float unscaledDeltaTime { get; internal set; }
         public static float time { get; internal set; }
         public static int frameCount { get; internal set; }
         public static float timeScale = 1f;
@@ -83,11 +82,6 @@ namespace UnityEngine
             string line = message == null ? "Null" : message.ToString();
             Engine.Log.Add(line);
             Console.WriteLine(line);
-        }
-
-        public static void LogError(object message)
-        {
-            Log(message);
         }
     }
 

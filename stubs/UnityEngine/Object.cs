@@ -63,15 +63,6 @@ namespace UnityEngine
             return (T)Instantiate((Object)original);
         }
 
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            T copy = Instantiate(original);
-            Transform t = copy is GameObject g ? g.transform : ((Component)(Object)copy).transform;
-            t.position = position;
-            t.rotation = rotation;
-            return copy;
-        }
-
         public static Object Instantiate(Object original)
         {
             GameObject root = original is GameObject g ? g : ((Component)original).gameObject;
@@ -169,11 +160,6 @@ namespace UnityEngine
             transform.gameObject = this;
             components.Add(transform);
             Engine.objects.Add(this);
-        }
-
-        public GameObject gameObject
-        {
-            get { return this; }
         }
 
         public bool activeSelf
@@ -351,11 +337,6 @@ namespace UnityEngine
                 }
             }
         }
-
-        public bool isActiveAndEnabled
-        {
-            get { return enableCalled; }
-        }
     }
 
     public class MonoBehaviour : Behaviour
@@ -372,18 +353,10 @@ namespace UnityEngine
         {
             foreach (Coroutine c in Engine.coroutines)
             {
-                if (c.owner == this)
+                if (ReferenceEquals(c.owner, this))
                 {
                     c.done = true;
                 }
-            }
-        }
-
-        public void StopCoroutine(Coroutine coroutine)
-        {
-            if (coroutine != null)
-            {
-                coroutine.done = true;
             }
         }
     }
@@ -422,11 +395,6 @@ namespace UnityEngine
             }
             position = world;
             Engine.ActivationChanged(gameObject, was);
-        }
-
-        public int childCount
-        {
-            get { return children.Count; }
         }
 
         public Transform GetChild(int index)

@@ -70,7 +70,6 @@ namespace UnityEngine
         public void SetTexture(int nameID, Texture value) { properties[nameID] = value; }
         public void SetFloat(int nameID, float value) { properties[nameID] = value; }
         public Texture GetTexture(int nameID) { return properties.TryGetValue(nameID, out object v) ? v as Texture : null; }
-        public float GetFloat(int nameID) { return properties.TryGetValue(nameID, out object v) && v is float f ? f : 0f; }
     }
 
     public class MaterialPropertyBlock
