@@ -68,8 +68,6 @@ namespace UnityEngine
             GameObject root = original is GameObject g ? g : ((Component)original).gameObject;
             Dictionary<Object, Object> map = new Dictionary<Object, Object>(ReferenceComparer.Instance);
             List<Component> copies = new List<Component>();
-            bool wasLoading = Engine.loading;
-            Engine.loading = true;
             GameObject copyRoot = Engine.CloneTree(root, null, map, copies);
             copyRoot.name = root.name + "(Clone)";
             foreach (KeyValuePair<Object, Object> pair in map.ToList())
@@ -79,8 +77,8 @@ namespace UnityEngine
                     Engine.CopyFields(c, (Component)pair.Value, map);
                 }
             }
-            Engine.loading = wasLoading;
-            if (wasLoading)
+            // The copies wake once their fields are set, or with the scene that is loading.
+            if (Engine.loading)
             {
                 Engine.pendingWake.AddRange(copies);
             }
