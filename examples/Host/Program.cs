@@ -24,12 +24,7 @@ public static class Program
         System.Console.WriteLine("Scene: " + Engine.ActiveScene + ", task: " + Find<Text>("Description").text);
 
         GameSniperController.current.Play();
-        StickmanActiveItemController target = Object.FindObjectsOfType<StickmanActiveItemController>().First(s => s.IsActive());
-        Transform head = target.GetComponentInChildren<StickmanPart>().transform;
-        Find<Animation>("Aim").transform.position = head.position;
-        ShootControllerSniper.current.TriggerDown();
-        Engine.Run(0.2f);
-        ShootControllerSniper.current.TriggerUp();
+        ShootHead(Object.FindObjectsOfType<StickmanActiveItemController>().First(s => s.IsActive()).gameObject);
         Engine.Run(2.5f);
         System.Console.WriteLine(Find<Text>("Title").text);
         System.Console.WriteLine(Find<Text>("EndDescription").text);
@@ -49,7 +44,16 @@ public static class Program
         Find<Button>(button).onClick.Invoke();
     }
 
-    private static T Find<T>(string name) where T : Component
+    /// <summary>Puts the sniper's aim on the stickman's head and pulls the trigger once.</summary>
+    public static void ShootHead(GameObject stickman)
+    {
+        Find<Animation>("Aim").transform.position = stickman.GetComponentInChildren<StickmanPart>().transform.position;
+        ShootControllerSniper.current.TriggerDown();
+        Engine.Run(0.2f);
+        ShootControllerSniper.current.TriggerUp();
+    }
+
+    public static T Find<T>(string name) where T : Component
     {
         return Object.FindObjectsOfType<T>().First(c => c.name == name);
     }

@@ -11,27 +11,14 @@ public class ModesAndShopTests : EngineTest
 {
     private static readonly Color Red = new Color(1f, 0f, 0f);
 
-    private static T Find<T>(string name) where T : Component
-    {
-        return Object.FindObjectsOfType<T>().First(c => c.name == name);
-    }
-
     private static string Txt(string name)
     {
-        return Find<Text>(name).text;
+        return Program.Find<Text>(name).text;
     }
 
     private static bool Shown(string name)
     {
         return Object.FindObjectsOfType<GameObject>().Any(g => g.name == name);
-    }
-
-    private static void ShootHead(GameObject man)
-    {
-        Find<Animation>("Aim").transform.position = man.GetComponentInChildren<StickmanPart>().transform.position;
-        ShootControllerSniper.current.TriggerDown();
-        Engine.Run(0.25f);
-        ShootControllerSniper.current.TriggerUp();
     }
 
     private static GameObject Sniper(string language, bool target, bool play = true)
@@ -64,7 +51,7 @@ public class ModesAndShopTests : EngineTest
         Assert.Equal(new[] { item == "beer" ? "Drink" : "Guitar" }, target.GetComponentInChildren<Animator>().triggers);
 
         GameSniperController.current.Play();
-        ShootHead(target);
+        Program.ShootHead(target);
         Engine.Run(1.5f);
         Assert.Equal("", Txt("Title"));
         Assert.Equal(0, MoneyManager.instance.LoadMoney());
@@ -84,12 +71,12 @@ public class ModesAndShopTests : EngineTest
         Engine.Run(2f);
         Assert.Equal(new[] { "MISSION FAILED!", "DESCRIPTION: Tiмe is up.", "+0$" }, End());
 
-        ShootHead(Sniper("Russian", false));
+        Program.ShootHead(Sniper("Russian", false));
         Assert.StartsWith("Убей человека", Txt("Description"));
         Engine.Run(2.5f);
         Assert.Equal(new[] { "ЗАДАНИЕ ПРОВАЛЕНО!", "ОПИСАНИЕ: Вы убили невиновного.", "+0$" }, End());
 
-        ShootHead(Sniper("Russian", true));
+        Program.ShootHead(Sniper("Russian", true));
         Engine.Run(2.5f);
         Assert.Equal(new[] { "ЗАДАНИЕ ВЫПОЛНЕНО!", "ОПИСАНИЕ: Цель успешно устранена.", "+" + MoneyManager.instance.LoadMoney() + "$" }, End());
     }
@@ -157,8 +144,8 @@ public class ModesAndShopTests : EngineTest
     {
         GameObject[] men = MassKill(out HatType hat);
         GameObject[] marked = men.Where(m => HatOf(m) == hat).ToArray();
-        ShootHead(marked[0]);
-        ShootHead(marked[1]);
+        Program.ShootHead(marked[0]);
+        Program.ShootHead(marked[1]);
         Assert.Equal("2", Txt("Score"));
         Engine.Run(34f);
         Assert.Equal("", Txt("Title"));
@@ -171,8 +158,8 @@ public class ModesAndShopTests : EngineTest
     public void MassKillOfAnotherHatFails()
     {
         GameObject[] men = MassKill(out HatType hat);
-        ShootHead(men.First(m => HatOf(m) == hat));
-        ShootHead(men.First(m => HatOf(m) != hat));
+        Program.ShootHead(men.First(m => HatOf(m) == hat));
+        Program.ShootHead(men.First(m => HatOf(m) != hat));
         Engine.Run(1.5f);
         Assert.Equal("30", Txt("Time"));
         Engine.Run(1f);
@@ -240,8 +227,8 @@ public class ModesAndShopTests : EngineTest
         tabs.OpenSightShop();
         Engine.Step();
         Assert.Equal(new object[] { false, true, Color.white, Red },
-            new object[] { Shown("Weapons"), Shown("Sights"), Find<Image>("WeaponTab").color, Find<Image>("SightTab").color });
-        Func<string, IEnumerable<bool>> state = part => entries.Select(e => Find<Behaviour>(e.name + part).enabled);
+            new object[] { Shown("Weapons"), Shown("Sights"), Program.Find<Image>("WeaponTab").color, Program.Find<Image>("SightTab").color });
+        Func<string, IEnumerable<bool>> state = part => entries.Select(e => Program.Find<Behaviour>(e.name + part).enabled);
         Assert.Equal(new[] { false, true, false, false }, state("Mark"));
         Assert.Equal(new[] { true, true, false, true }, state("Toggle"));
         for (int i = 0; i < 4; i++)
@@ -349,7 +336,7 @@ public class ModesAndShopTests : EngineTest
         EventManager.Invoke("OnStickmanKilled");
         Assert.Equal(new[] { "Play" }, popUp.triggers);
         Assert.Equal("Headshot EN", Txt("PopUpText"));
-        Assert.Same(icon, Find<Image>("PopUpIcon").sprite);
+        Assert.Same(icon, Program.Find<Image>("PopUpIcon").sprite);
         headshots.gameObject.SetActive(false);
         headshots.gameObject.SetActive(true);
         EventManager.Invoke("OnStickmanHeadshot");
