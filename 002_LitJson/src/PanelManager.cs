@@ -19,6 +19,7 @@ public class PanelManager : MonoBehaviour
     public void OpenVK()
     {
         Application.OpenURL("https://vk.com/examplestudio");
+        EventManager.Invoke("OnSocialShare");
     }
     public void PlayGame()
     {

@@ -55,6 +55,7 @@ public class ShootController : MonoBehaviour
         ISShotgun = weaponData.IsShotgun();
 
         fireRate = weaponData.GetFireRate();
+        period = (1 / fireRate);
 
         damage = weaponData.GetDamage();
 

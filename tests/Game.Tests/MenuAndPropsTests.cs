@@ -267,7 +267,7 @@ public class MenuAndPropsTests : EngineTest
         Assert.Empty(Frame(slow, Blur.Fullscreen, null));
 
         List<Graphics.BlitCall> b = Frame(slow, Blur.Fullscreen, ui);
-        Assert.Equal((3, 540, screen, blur, 5), (b.Count, b[0].destination.width, b[2].destination, b[2].material, b[2].pass));
+        Assert.Equal((3, 540, screen, blur, 6), (b.Count, b[0].destination.width, b[2].destination, b[2].material, b[2].pass));
         b = Frame(slow, Blur.UI, ui);
         Assert.Equal((b[0].source, screen, null, b[0].destination), (b[3].source, b[3].destination, b[3].material, ui.GetTexture(background)));
         b = Frame(slow, Blur.OnlyUI, ui);

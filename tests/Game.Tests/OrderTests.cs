@@ -24,6 +24,7 @@ public class OrderTests : EngineTest, IClassFixture<BoardServer>
     private SOTakeTop30 top30;
     private SuperOrderModel model;
     private SuperOrderView superView;
+    private Button vk;
 
     public OrderTests(BoardServer server)
     {
@@ -48,6 +49,7 @@ public class OrderTests : EngineTest, IClassFixture<BoardServer>
             top7 = Add<SOTakeTop7>("Top7", "Title_EN", "Week", "Description_EN", "Beat the week", "Reward", 70);
             top30 = Add<SOTakeTop30>("Top30", "Title_EN", "Month", "Description_EN", "Beat the month", "Reward", 80);
             Add<SuperOrderController>("SuperOrders");
+            Add<PanelManager>("Panel", "Play", Add<Button>("Play"), "Training", Add<Button>("Training"), "VK", vk = Add<Button>("VK"));
             model = Add<SuperOrderModel>("SuperModel", "Icon", new GameObject("Icon").AddComponent<Image>(), "Toggle", Panel("SuperTick"),
                 "Title", Label("Title"), "Description", Label("Text"), "Status", Label("Status"), "RewardNum", Label("Reward"),
                 "RewardIcon", new GameObject("RewardIcon").AddComponent<Image>());
@@ -176,7 +178,7 @@ public class OrderTests : EngineTest, IClassFixture<BoardServer>
         Assert.All(all, o => Assert.Equal(SuperOrderState.Active, o.GetState()));
         Environment.SetEnvironmentVariable("UNITY_STUB_REACHABILITY", null);
         EventManager.Invoke("Kill");
-        EventManager.Invoke("OnSocialShare");
+        vk.onClick.Invoke();
         EventManager.Invoke("OnPlayerWin", 99);
         Assert.Equal((SuperOrderState.Active, SuperOrderState.Done, 40), (data.GetState(), share.GetState(), Money()));
         Assert.Equal("Share once", popup.text);
@@ -207,7 +209,7 @@ public class OrderTests : EngineTest, IClassFixture<BoardServer>
             done.Add(name);
             EventManager.Invoke("Kill");
             EventManager.Invoke("Kill");
-            EventManager.Invoke("OnSocialShare");
+            vk.onClick.Invoke();
             EventManager.Invoke("OnPlayerWin", 1000);
             Assert.Equal(SuperOrderState.Done, SuperOrderController.instance.GetActiveSuperOrder().GetState());
             Yesterday("");

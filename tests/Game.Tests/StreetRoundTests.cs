@@ -102,7 +102,7 @@ public class StreetRoundTests : EngineTest
     {
         Animation aim = null;
         Engine.Build(() => aim = Rig(Gun(WeaponName.BerettaM92, Caliber.Cal_9x19), Gun(WeaponName.AK, Caliber.Cal_7_62x39, "isAutomatic", true),
-            Gun(WeaponName.Shotgun, Caliber.Cal_12, "isShotgun", true)));
+            Gun(WeaponName.Shotgun, Caliber.Cal_12, "isShotgun", true), Gun(WeaponName.MP5, Caliber.Cal_9x19, "isAutomatic", true, "FireRate", 20)));
         Engine.Run(0.2f);
         ShootController gun = ShootController.current;
         AudioSource sound = WeaponSoundController.current.GetComponent<AudioSource>();
@@ -137,6 +137,14 @@ public class StreetRoundTests : EngineTest
         Assert.Equal(holes + 5, Object.FindObjectsOfType<BulletHole>().Length);
         Assert.Equal(shots + 3, aim.played.Count);
         Assert.Equal("WeaponShoot", gun.GetComponent<Animation>().played[shots + 2]);
+
+        gun.TriggerUp();
+        WeaponManager.instance.NextWeapon();
+        Engine.Run(0.2f);
+        shots = sound.playCount;
+        gun.TriggerDown();
+        Engine.Run(1f, 0.005f);
+        Assert.InRange(sound.playCount - shots, 16, 21);
     }
 
     [Fact]

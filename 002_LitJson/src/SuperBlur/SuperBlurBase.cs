@@ -40,8 +40,8 @@ namespace SuperBlur
                 Graphics.Blit(source, destination);
                 return;
             }
-            // Passes 0-1 are the small kernel, 2-3 the medium and 4-5 the big one.
-            int pass = (int)kernelSize * 2;
+            // Pass 0 is a plain copy; passes 1-2 are the small kernel, 3-4 the medium and 5-6 the big one.
+            int pass = 1 + (int)kernelSize * 2;
             blurMaterial.SetFloat(Uniforms._Radius, interpolation);
             RenderTexture temp = RenderTexture.GetTemporary(source.width, source.height, 0, source.format);
             Graphics.Blit(source, temp, blurMaterial, pass);
