@@ -58,6 +58,7 @@ public class AdsManager : MonoBehaviour
         if (level > 3 && (level % 2 == 1))
         {
             rewardedVideo.Load();
+            rewardedVideo.OnAdDidCompleteWithReward -= HandleOnAdDidCompleteWithReward;
             rewardedVideo.OnAdDidCompleteWithReward += HandleOnAdDidCompleteWithReward;
         }
     }

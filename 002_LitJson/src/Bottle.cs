@@ -29,6 +29,11 @@ public class Bottle : MonoBehaviour {
 
    public void SetMidTorn()
    {
+       // A hit on a middle already torn starts no second respawn.
+       if (isMidTorn)
+       {
+           return;
+       }
        isMidTorn = true;
 
        whole.SetActive(false);

@@ -32,8 +32,10 @@ public class BottlePart : MonoBehaviour, IDamagable {
 
     public void Return()
     {
-        // Kinematic again so the piece stays put until the next hit.
+        // Kinematic and still again so the piece stays put until the next hit.
         myRig.isKinematic = true;
+        myRig.velocity = Vector2.zero;
+        myRig.angularVelocity = 0f;
 
         transform.localPosition = startPos;
         transform.localRotation = startRot;

@@ -38,6 +38,8 @@ public class DestuctionPart : MonoBehaviour {
     public void RestorePart()
     {
         myRigid.isKinematic = true;
+        myRigid.velocity = Vector2.zero;
+        myRigid.angularVelocity = 0f;
         transform.localPosition = basePos;
         transform.localRotation = baseRot;
     }

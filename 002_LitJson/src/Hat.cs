@@ -21,6 +21,8 @@ public class Hat : MonoBehaviour {
 
     public void RestorePart() {
         myRigid.isKinematic = true;
+        myRigid.velocity = Vector2.zero;
+        myRigid.angularVelocity = 0f;
         transform.localPosition = basePos;
         transform.localRotation = baseRot;
     }

@@ -1,5 +1,4 @@
 using System.Collections;
-using System.Text.RegularExpressions;
 using System.Collections.Generic;
 using UnityEngine;
 using System;
@@ -88,14 +87,12 @@ public class LeaderBoardController : MonoBehaviour {
         JsonData jsonvale = JsonMapper.ToObject(jsonString);
         List<Score> scorArray = new List<Score>();
 
-        // When the count is 1, entry is read as a single object. Otherwise entry is indexed as an
-        // array.
-        int count = Regex.Matches(jsonString, "name").Count;
         // A board with no leaderboard data yields an empty list.
         if (jsonvale["dreamlo"]["leaderboard"] == null) {
             return scorArray;
         }
-        if (count == 1) {
+        // A single entry arrives as an object, more as an array.
+        if (jsonvale["dreamlo"]["leaderboard"]["entry"].IsObject) {
             // Score arrives as text; a value that is not an integer makes Convert.ToInt32 throw.
             scorArray.Add(new Score(jsonvale["dreamlo"]["leaderboard"]["entry"]["name"].ToString(), Convert.ToInt32(jsonvale["dreamlo"]["leaderboard"]["entry"]["score"].ToString())));
             return scorArray;

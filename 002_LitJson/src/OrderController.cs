@@ -4,7 +4,7 @@ using UnityEngine;
 
 /// <summary>
 /// Keeps the daily set of three orders: picks a new set when the saved date is a day or more old,
-/// then collects the ones marked Active.
+/// then collects the ones marked Active or Done.
 /// </summary>
 public class OrderController : MonoBehaviour {
     [SerializeField]
@@ -59,12 +59,12 @@ public class OrderController : MonoBehaviour {
 
 
     private OrderData[] GetActive() {
-        // Fixed at three slots; more than three Active orders in the saved state would overflow
+        // Fixed at three slots; more than three picked orders in the saved state would overflow
         // it, and fewer leave null entries.
         OrderData[] activeOrders = new OrderData[3];
         int index = 0;
         for (int i = 0; i < allOrders.Length; i++) {
-            if (allOrders[i].GetState() == OrderState.Active) {
+            if (allOrders[i].GetState() != OrderState.Inactive) {
                 Debug.Log(allOrders[i].GetState());
                 activeOrders[index] = allOrders[i];
                 index += 1;

@@ -35,6 +35,8 @@ public class SoundtrackManager : MonoBehaviour
     /// </summary>
     void Awake()
     {
+        music = GetComponent<AudioSource>();
+
         if(instance == null)
         {
             instance = this;
@@ -46,11 +48,6 @@ public class SoundtrackManager : MonoBehaviour
         {
             Destroy(this);
         }
-    }
-
-    void Start()
-    {
-        music = GetComponent<AudioSource>();
     }
 
     void OnGameLoaded()

@@ -18,7 +18,8 @@ public class WeaponDesk : MonoBehaviour {
 
     private void ShowWeapons()
     {
-        // Weapons must be ordered like the data array and have at least as many entries.
+        // Weapons must be ordered like WeaponName, as the data array is, and have at least as many
+        // entries.
         for (int i = 0; i < weapons_data.Length; i++)
         {
             if (weapons_data[i].IsBought())

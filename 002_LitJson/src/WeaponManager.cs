@@ -40,6 +40,8 @@ public class WeaponManager : MonoBehaviour
     public static WeaponData[] GetWeapons()
     {
         WeaponData[] arr = FindObjectsOfType<WeaponData>();
+        // Found in no set order, so sorted by WeaponName for callers that pair by index.
+        System.Array.Sort(arr, (a, b) => a.GetWeaponName().CompareTo(b.GetWeaponName()));
         return arr;
     }
 

@@ -13,7 +13,7 @@ namespace UnityEngine
     /// A Java object: wraps a stand-in C# object. Arguments that are AndroidJavaObjects are passed
     /// on as the object they wrap; a result asked for as AndroidJavaObject is wrapped again.
     /// </summary>
-    public class AndroidJavaObject
+    public class AndroidJavaObject : IDisposable
     {
         private readonly object instance;
         private readonly Type type;
@@ -47,6 +47,11 @@ namespace UnityEngine
                 throw new MissingFieldException("Java stand-in " + type.FullName + " has no static field " + fieldName);
             }
             return ToResult<T>(field.GetValue(null));
+        }
+
+        /// <summary>A stand-in holds no JNI reference, so there is nothing to release.</summary>
+        public void Dispose()
+        {
         }
 
         private object Invoke(object target, string methodName, object[] args, BindingFlags flags)

@@ -84,8 +84,10 @@ public class MenuAndPropsTests : EngineTest
         List<SoundtrackManager> copies = new List<SoundtrackManager>();
         Settings settings = null;
         Slider sens = null, sound = null, music = null;
-        Scene("Menu", () =>
+        // The load event comes from a Start that runs before the music's own Start.
+        Engine.RegisterScene("Menu", () =>
         {
+            Add<SceneDeterminator>("Scene");
             SoundtrackManager m = Add<SoundtrackManager>("Music", "MenuSoundtrack", menu, "GameSoundtrack", game, "GameSniperSoundtrack", sniper);
             m.gameObject.AddComponent<AudioSource>();
             copies.Add(m);
@@ -189,6 +191,7 @@ public class MenuAndPropsTests : EngineTest
         Engine.Run(0.2f);
         Assert.Equal(new[] { false, true, false }, State());
         Assert.True(midBody.isKinematic && upBody.isKinematic);
+        Assert.Equal((Vector2.zero, 0f, Vector2.zero, 0f), (midBody.velocity, midBody.angularVelocity, upBody.velocity, upBody.angularVelocity));
         Assert.Equal((Vector3.zero, new Vector3(0, 1, 0)), (mid.transform.localPosition, up.transform.localPosition));
 
         up.Damage(Vector2.zero, Caliber.Cal_9x19, 10);

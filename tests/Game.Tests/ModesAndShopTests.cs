@@ -243,8 +243,8 @@ public class ModesAndShopTests : EngineTest
         SpriteRenderer view = null;
         Engine.Build(() =>
         {
-            Add<WeaponData>("AKData", "myName", WeaponName.AK);
             Add<WeaponData>("SVDData", "myName", WeaponName.SVD);
+            Add<WeaponData>("AKData", "myName", WeaponName.AK);
             Add<WeaponDesk>("Desk", "Weapons", new[] { Panel("AKModel"), Panel("SVDModel") });
             Add<GameSight>("GameSight", "Sight", view = Add<SpriteRenderer>("SightView"), "sprites", sprites, "colors", new[] { Red, Red, Red, Red });
             bonus = Add<Bonus>("Win");

@@ -132,12 +132,11 @@ public class OrderTests : EngineTest, IClassFixture<BoardServer>
             (Ticked(models[0]), Shown(models[0], "Description"), Shown(models[0], "Status"), Shown(models[0], "RewardNum")));
         Assert.Equal((false, "0/2"), (Ticked(models[1]), Shown(models[1], "Status")));
 
-        string[] left = active.Skip(1).Select(o => o.name).ToArray();
+        string[] picked = active.Select(o => o.name).ToArray();
         OrderData[] again = StartOrders();
-        Assert.Equal(left, again.Take(2).Select(o => o.name));
-        Assert.Null(again[2]);
+        Assert.Equal(picked, again.Select(o => o.name));
         view.OpenGUI();
-        Assert.Equal((again[1].GetDescription(), "0/2", ""), (Shown(models[1], "Description"), Shown(models[1], "Status"), Shown(models[2], "Status")));
+        Assert.Equal((true, "2/2", again[1].GetDescription(), "0/2"), (Ticked(models[0]), Shown(models[0], "Status"), Shown(models[1], "Description"), Shown(models[1], "Status")));
     }
 
     [Fact]

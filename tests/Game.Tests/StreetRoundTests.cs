@@ -93,6 +93,7 @@ public class StreetRoundTests : EngineTest
         Assert.True(Child<Rigidbody2D>(man, 17).isKinematic);
         Assert.True(Child<Rigidbody2D>(man, 8).isKinematic);
         Assert.True(hat.isKinematic);
+        Assert.Equal((Vector2.zero, Vector2.zero), (Child<Rigidbody2D>(man, 17).velocity, hat.velocity));
         Fire(aim, Child<StickmanPart>(man, 0).transform.position);
         Assert.Equal("10", points.text);
     }

@@ -9,11 +9,12 @@ namespace LorroZa.Android
     {
         /// <summary>
         /// Builds a fresh class reference on each call, so the result is always the current
-        /// activity.
+        /// activity; the class reference is released before it returns.
         /// </summary>
         public static AndroidJavaObject getCurrentActivity() {
-            AndroidJavaClass unityPlayer = new AndroidJavaClass(Consts.UnityActivityClassName);
-            return unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
+            using (AndroidJavaClass unityPlayer = new AndroidJavaClass(Consts.UnityActivityClassName)) {
+                return unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
+            }
         }
     }
 }
