@@ -42,6 +42,7 @@ public class AdsManager : MonoBehaviour
         AMSDK.Init(APP_KEY);
         interstitialAd = new AMInterstitial();
         rewardedVideo = new AMRewardedVideo();
+        rewardedVideo.OnAdDidCompleteWithReward += HandleOnAdDidCompleteWithReward;
     }
 
     /// <summary>
@@ -58,8 +59,6 @@ public class AdsManager : MonoBehaviour
         if (level > 3 && (level % 2 == 1))
         {
             rewardedVideo.Load();
-            rewardedVideo.OnAdDidCompleteWithReward -= HandleOnAdDidCompleteWithReward;
-            rewardedVideo.OnAdDidCompleteWithReward += HandleOnAdDidCompleteWithReward;
         }
     }
     public void LoadInterstitialAds()
