@@ -8,8 +8,8 @@ namespace LorroZa.Android
     /// </summary>
     public class AMSDK
     {
-        private static AndroidJavaClass lorrozaSdkClass = new AndroidJavaClass("com.lorroza.sdk.AMSDK");
-        private static AndroidJavaClass gdprConsent = new AndroidJavaClass("com.lorroza.sdk.AMSDK$GdprConsent");
+        private static AndroidJavaClass lorrozaSdkClass = new AndroidJavaClass(Consts.AMSDKClassName);
+        private static AndroidJavaClass gdprConsentClass = new AndroidJavaClass(Consts.ConsentClassName);
         
 
         public static void Init(string appKey)
@@ -28,23 +28,23 @@ namespace LorroZa.Android
         public static void SetUserConsent(bool consent)
         {
             // Consent is sent as the native GdprConsent enum constant, AGREE or DISAGREE.
-            AndroidJavaObject GdprConsent;
+            AndroidJavaObject consentValue;
 
             if (consent)
             {
-                GdprConsent = gdprConsent.GetStatic<AndroidJavaObject>("AGREE");
+                consentValue = gdprConsentClass.GetStatic<AndroidJavaObject>("AGREE");
             }
             else
             {
-                GdprConsent = gdprConsent.GetStatic<AndroidJavaObject>("DISAGREE");
+                consentValue = gdprConsentClass.GetStatic<AndroidJavaObject>("DISAGREE");
             }
             
-            lorrozaSdkClass.CallStatic("setGdprConsent", Util.getCurrentActivity(), GdprConsent);
+            lorrozaSdkClass.CallStatic("setGdprConsent", Util.getCurrentActivity(), consentValue);
         }
 
-        public static void SetUserIdentifier(string iserId)
+        public static void SetUserIdentifier(string userId)
         {
-            lorrozaSdkClass.CallStatic("setUserIdentifier", iserId);
+            lorrozaSdkClass.CallStatic("setUserIdentifier", userId);
             
         }
 

@@ -13,9 +13,9 @@ namespace LorroZa.Android
     {
         // Size of ad
         private static AndroidJavaClass bannerSizeEnum =
-            new AndroidJavaClass("com.lorroza.sdk.AMBannerSize");
+            new AndroidJavaClass(Consts.AMBannerSizeClassName);
         private AndroidJavaClass bannerJavaClass;
-        private int positionInt;
+        private int gravity;
         public event EventHandler<EventArgs> OnAdDidLoad;
         public event EventHandler<AMFailedEventArgs> OnAdDidFailToLoad;
         public event EventHandler<EventArgs> OnAdDidShow;
@@ -24,23 +24,23 @@ namespace LorroZa.Android
         /// <summary>
         ///     Creates new Android banner client
         /// </summary>
-        public BannerClient(AMBanner.Position position) : base("com.lorroza.sdk.listeners.AMBannerListener")
+        public BannerClient(AMBanner.Position position) : base(Consts.BannerListenerClassName)
         {
 
-            bannerJavaClass = new AndroidJavaClass("com.lorroza.sdk.AMBanner");
+            bannerJavaClass = new AndroidJavaClass(Consts.BannerClassName);
             // The listener is set static on the native class, so the newest BannerClient gets all
             // banner callbacks.
             bannerJavaClass.CallStatic("setListener",this);
 
             // 48 and 80 are Android Gravity TOP and BOTTOM. Any other position stays 0.
-            positionInt = 0;
+            gravity = 0;
             if (position == AMBanner.Position.TOP)
             {
-                positionInt = 48;
+                gravity = 48;
             }
             else if(position == AMBanner.Position.BOTTOM)
             {
-                positionInt = 80;
+                gravity = 80;
             }
         }
         
@@ -62,7 +62,7 @@ namespace LorroZa.Android
         {
             // Size is always the STANDARD constant.
             AndroidJavaObject size = bannerSizeEnum.GetStatic<AndroidJavaObject>("STANDARD");
-            bannerJavaClass.CallStatic("show",Util.getCurrentActivity(),size,positionInt);
+            bannerJavaClass.CallStatic("show",Util.getCurrentActivity(),size,gravity);
         }
 
         /// <summary>

@@ -1,8 +1,7 @@
 namespace LorroZa.Android
 {
     /// <summary>
-    /// Java class names for the native SDK. Some classes repeat these strings inline, so a rename
-    /// must change both places.
+    /// Java class names for the native SDK.
     /// </summary>
     public class Consts
     {

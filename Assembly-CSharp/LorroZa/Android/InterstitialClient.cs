@@ -21,8 +21,8 @@ namespace LorroZa.Android
         /// <summary>
         ///     Creates new Android interstitial client
         /// </summary>
-        public InterstitialClient() : base("com.lorroza.sdk.listeners.AMListener"){
-            interstitialJavaClass = new AndroidJavaClass("com.lorroza.sdk.AMInterstitial");
+        public InterstitialClient() : base(Consts.InterstitialListenerClassName){
+            interstitialJavaClass = new AndroidJavaClass(Consts.InterstitialClassName);
             // The listener is static in the native SDK, so only the newest client gets events.
             interstitialJavaClass.CallStatic("setListener",this);
 

@@ -11,7 +11,7 @@ namespace LorroZa.Android
     /// </summary>
     public class RewardedVideoClient : AndroidJavaProxy, IRewardedVideoClient
     {
-        private AndroidJavaClass rViedoJavaClass;
+        private AndroidJavaClass rewardedVideoJavaClass;
 
         public event EventHandler<EventArgs> OnAdDidLoad;
         public event EventHandler<AMFailedEventArgs> OnAdDidFailToLoad;
@@ -20,11 +20,11 @@ namespace LorroZa.Android
         public event EventHandler<EventArgs> OnAdDidClose;
         public event EventHandler<EventArgs> OnAdDidClick;
 
-        public RewardedVideoClient() : base("com.lorroza.sdk.listeners.AMRewardedListener"){
-            rViedoJavaClass = new AndroidJavaClass("com.lorroza.sdk.AMRewardedVideo");
+        public RewardedVideoClient() : base(Consts.RWListenerClassName){
+            rewardedVideoJavaClass = new AndroidJavaClass(Consts.RVideoClassName);
             // Registered static in the native SDK; a later instance takes over every rewarded
             // callback.
-            rViedoJavaClass.CallStatic("setListener",this);
+            rewardedVideoJavaClass.CallStatic("setListener",this);
 
         }
 
@@ -34,21 +34,21 @@ namespace LorroZa.Android
         /// </summary>
         /// <returns></returns>
         public bool IsLoaded() {
-            return rViedoJavaClass.CallStatic<bool>("isReady");
+            return rewardedVideoJavaClass.CallStatic<bool>("isReady");
         }
 
         /// <summary>
         ///     Start loading RV ad
         /// </summary>
         public void Load() {
-            rViedoJavaClass.CallStatic("load",Util.getCurrentActivity());
+            rewardedVideoJavaClass.CallStatic("load",Util.getCurrentActivity());
         }
 
         /// <summary>
         ///     Shows loaded RV ad
         /// </summary>
         public void Show() {
-            rViedoJavaClass.CallStatic("show",Util.getCurrentActivity());
+            rewardedVideoJavaClass.CallStatic("show",Util.getCurrentActivity());
         }
 
         /// <summary>
