@@ -19,12 +19,12 @@ public class CameraZoom : MonoBehaviour
     {
         cam = GetComponent<Camera>();
     }
-    public System.Collections.IEnumerator CloseCam(System.Action ClosedToPoint)
+    public System.Collections.IEnumerator CloseCam(System.Action onClosed)
     {
         goToTarget = true;
         // Resumes once Update finds the orthographic size at or below 1.5.
-        yield return new WaitUntil(() => true == closeTo);
-        ClosedToPoint();
+        yield return new WaitUntil(() => closeTo);
+        onClosed();
 
     }
     void Update()

@@ -100,19 +100,19 @@ public class ConfirmBuyScreen : MonoBehaviour
     /// Index order must match isBought, the sprites array and Buy: 0 AK, 1 G37, 2 Shotgun, 3
     /// DesertEagle, 4 Saiga12K, 5 SVD, 6 MP5, 7 AssaultShotgun, 8 BarretM82.
     /// </summary>
-    public void SetCurrentBuyWeapon(int nameW)
+    public void SetCurrentBuyWeapon(int weaponIndex)
     {
         OpenGUI();
 
         // An owned weapon hides the dialog, but the switch below still fills the fields and sets
         // currentWeapon.
-        if (isBought(nameW))
+        if (isBought(weaponIndex))
         {
             CloseGUI();
         }
         // An index outside 0 to 8 leaves the previous price, money, sprite and currentWeapon in
         // place.
-        switch (nameW)
+        switch (weaponIndex)
         {
 
 

@@ -70,17 +70,17 @@ public class ConfirmBuySight : MonoBehaviour
     /// Index order is 0 Simple, 1 Advanced, 2 Professional, 3 Maximum. It must match isBought,
     /// sprites, colors and Buy, and both arrays need at least four entries.
     /// </summary>
-    public void SetCurrentBuyWeapon(int nameW)
+    public void SetCurrentBuyWeapon(int sightIndex)
     {
         OpenGUI();
         // An owned sight hides the dialog, yet the switch below still fills the fields and sets
         // currentSight.
-        if (isBought(nameW))
+        if (isBought(sightIndex))
         {
             CloseGUI();
         }
         // Other indices keep the previous texts, sprite, colour and currentSight.
-        switch (nameW)
+        switch (sightIndex)
         {
 
 

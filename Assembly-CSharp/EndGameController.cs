@@ -82,11 +82,10 @@ public class EndGameController : MonoBehaviour
         PlayerPrefs.Save();
     }
 
-    public void LoseGame(object failureS)
+    public void LoseGame(object failureReason)
     {
         // The OnFailure payload must be a string, or the cast throws.
-        string reason = (string)failureS;
-        StartCoroutine(GameOver(reason));
+        StartCoroutine(GameOver((string)failureReason));
     }
 
     private IEnumerator GameOver(string failureReason)

@@ -85,10 +85,9 @@ public class EndGameSniperMassKillController : MonoBehaviour
         PlayerPrefs.Save();
     }
 
-    public void LoseGame(object failureS)
+    public void LoseGame(object failureReason)
     {
-        string reason = (string)failureS;
-        StartCoroutine(GameOver(reason));
+        StartCoroutine(GameOver((string)failureReason));
     }
     private IEnumerator GameOver(string failureReason)
     {
@@ -120,8 +119,7 @@ public class EndGameSniperMassKillController : MonoBehaviour
     /// </summary>
     public void SuccessGame(object score)
     {
-        int curScore = (int)score;
-        StartCoroutine(GameWin(curScore));
+        StartCoroutine(GameWin((int)score));
     }
 
     private IEnumerator GameWin(int score)

@@ -62,8 +62,8 @@ public class GameController : MonoBehaviour {
         }
     }
 
-    public void AddPoints(int po) {
-        pointsNum += po;
+    public void AddPoints(int amount) {
+        pointsNum += amount;
         points.text = string.Empty + pointsNum;
     }
 

@@ -43,27 +43,27 @@ public class GameSight : MonoBehaviour {
     /// A missing key and an unrecognised saved name both fall back to BaseSight.
     /// </summary>
     Sights GetCurrentSight() {
-        string def = PlayerPrefs.GetString("CurrentSight", "BaseSight");
-        Sights sghts = Sights.BaseSight;
+        string savedSight = PlayerPrefs.GetString("CurrentSight", "BaseSight");
+        Sights sight = Sights.BaseSight;
 
-        switch (def) {
+        switch (savedSight) {
             case "BaseSight":
-                sghts = Sights.BaseSight;
+                sight = Sights.BaseSight;
                 break;
             case "SimpleSight":
-                sghts = Sights.SimpleSight;
+                sight = Sights.SimpleSight;
                 break;
             case "AdvancedSight":
-                sghts = Sights.AdvancedSight;
+                sight = Sights.AdvancedSight;
                 break;
             case "ProfessionalSight":
-                sghts = Sights.ProfessionalSight;
+                sight = Sights.ProfessionalSight;
                 break;
             case "MaximumSight":
-                sghts = Sights.MaximumSight;
+                sight = Sights.MaximumSight;
                 break;
         }
-        return sghts;
+        return sight;
 
     }
 

@@ -26,9 +26,9 @@ public class HeadDestuctor : MonoBehaviour {
     /// <summary>
     /// Only the four listed calibers explode the head; any other caliber does nothing.
     /// </summary>
-    public void ExplodeHead(Caliber myHead)
+    public void ExplodeHead(Caliber caliber)
     {
-        switch (myHead)
+        switch (caliber)
         {
             case Caliber.Cal_12:
                 {

@@ -50,7 +50,7 @@ public class LeaderBoardController : MonoBehaviour {
 
         // On error the previous list is kept and the error is only logged.
         if (www.error == null) {
-            forAllTime = Processjson(www.text);
+            forAllTime = ProcessJson(www.text);
         }
         else {
             Debug.Log("ERROR: " + www.error);
@@ -63,7 +63,7 @@ public class LeaderBoardController : MonoBehaviour {
         yield return www;
 
         if (www.error == null) {
-            for30Days = Processjson(www.text);
+            for30Days = ProcessJson(www.text);
         }
         else {
             Debug.Log("ERROR: " + www.error);
@@ -76,33 +76,33 @@ public class LeaderBoardController : MonoBehaviour {
         yield return www;
 
         if (www.error == null) {
-            for7Days = Processjson(www.text);
+            for7Days = ProcessJson(www.text);
         }
         else {
             Debug.Log("ERROR: " + www.error);
         }
     }
 
-    List<Score> Processjson(string jsonString) {
-        JsonData jsonvale = JsonMapper.ToObject(jsonString);
-        List<Score> scorArray = new List<Score>();
+    List<Score> ProcessJson(string jsonString) {
+        JsonData json = JsonMapper.ToObject(jsonString);
+        List<Score> scores = new List<Score>();
 
         // A board with no leaderboard data yields an empty list.
-        if (jsonvale["dreamlo"]["leaderboard"] == null) {
-            return scorArray;
+        if (json["dreamlo"]["leaderboard"] == null) {
+            return scores;
         }
         // A single entry arrives as an object, more as an array.
-        if (jsonvale["dreamlo"]["leaderboard"]["entry"].IsObject) {
+        if (json["dreamlo"]["leaderboard"]["entry"].IsObject) {
             // Score arrives as text; a value that is not an integer makes Convert.ToInt32 throw.
-            scorArray.Add(new Score(jsonvale["dreamlo"]["leaderboard"]["entry"]["name"].ToString(), Convert.ToInt32(jsonvale["dreamlo"]["leaderboard"]["entry"]["score"].ToString())));
-            return scorArray;
+            scores.Add(new Score(json["dreamlo"]["leaderboard"]["entry"]["name"].ToString(), Convert.ToInt32(json["dreamlo"]["leaderboard"]["entry"]["score"].ToString())));
+            return scores;
         }
-        for (int i = 0; i < jsonvale["dreamlo"]["leaderboard"]["entry"].Count; i++) {
+        for (int i = 0; i < json["dreamlo"]["leaderboard"]["entry"].Count; i++) {
             
-            scorArray.Add(new Score(jsonvale["dreamlo"]["leaderboard"]["entry"][i]["name"].ToString(), Convert.ToInt32(jsonvale["dreamlo"]["leaderboard"]["entry"][i]["score"].ToString())));
+            scores.Add(new Score(json["dreamlo"]["leaderboard"]["entry"][i]["name"].ToString(), Convert.ToInt32(json["dreamlo"]["leaderboard"]["entry"][i]["score"].ToString())));
         }
         
-        return scorArray;
+        return scores;
 
     }
 
@@ -119,9 +119,9 @@ public class LeaderBoardController : MonoBehaviour {
     /// unchanged. The score is appended after a slash, e.g. name "Bob" and 42 give
     /// ".../add/Bob/42".
     /// </summary>
-    private IEnumerator SendResult(string URL, string name, int score) {
+    private IEnumerator SendResult(string addUrl, string name, int score) {
         string safeName = string.IsNullOrEmpty(name) ? name : WWW.EscapeURL(name);
-        string url = URL + safeName + "/" + score;
+        string url = addUrl + safeName + "/" + score;
         WWW www = new WWW(url);
         yield return www;
 

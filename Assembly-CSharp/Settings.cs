@@ -27,13 +27,9 @@ public class Settings : MonoBehaviour
 
         // The music slider mirrors IsAudioEnabled and the sound slider mirrors IsSoundEnabled,
         // each as 0 or 1.
-        int isAudio = AudioController.IsAudioEnabled() ? 1 : 0;
+        sliderMusic.value = AudioController.IsAudioEnabled() ? 1 : 0;
 
-        sliderMusic.value = isAudio;
-
-        isAudio = AudioController.IsSoundEnabled() ? 1 : 0;
-
-        sliderSound.value = isAudio;
+        sliderSound.value = AudioController.IsSoundEnabled() ? 1 : 0;
     }
 
     public void ChangeSound()
@@ -41,7 +37,7 @@ public class Settings : MonoBehaviour
         // Any value other than exactly 1 counts as off.
         int sound = (int)sliderSound.value;
 
-        bool isSound = sound == 1 ? true : false;
+        bool isSound = sound == 1;
 
         AudioController.ToggleSound(isSound);
     }
@@ -49,7 +45,7 @@ public class Settings : MonoBehaviour
     {
         int music = (int)sliderMusic.value;
 
-        bool isMusic = music == 1 ? true : false;
+        bool isMusic = music == 1;
 
         AudioController.ToggleMusic(isMusic);
     }

@@ -19,7 +19,7 @@ public class ShootController : MonoBehaviour
 
     bool IsAutomatic = false;
 
-    bool ISShotgun = false;
+    bool IsShotgun = false;
 
     bool IsShooted = false;
 
@@ -52,7 +52,7 @@ public class ShootController : MonoBehaviour
 
         IsAutomatic = weaponData.IsAutomatic();
 
-        ISShotgun = weaponData.IsShotgun();
+        IsShotgun = weaponData.IsShotgun();
 
         fireRate = weaponData.GetFireRate();
         period = (1 / fireRate);
@@ -164,7 +164,7 @@ public class ShootController : MonoBehaviour
         Aim.Play("AimShoot");
         Weapon.Play("WeaponShoot");
 
-        if (ISShotgun)
+        if (IsShotgun)
         {
             ShotgunShoot();
         }

@@ -131,11 +131,11 @@ public class Sight : MonoBehaviour
     /// A sight counts as bought only if its "&lt;Name&gt;Bought" key equals 1; BaseSight is never
     /// reported as bought here.
     /// </summary>
-    bool isBought(Sights index)
+    bool isBought(Sights sight)
     {
         bool bought = false;
 
-        switch(index)
+        switch(sight)
         {
             case Sights.SimpleSight:
             {

@@ -115,7 +115,7 @@ public class StickmanMove : MonoBehaviour, IRecyclable
         else if (!launch)
         {
             launch = true;
-            StartCoroutine(launchDeath());
+            StartCoroutine(LaunchDeath());
         }
     }
 
@@ -148,7 +148,7 @@ public class StickmanMove : MonoBehaviour, IRecyclable
         Turn();
     }
 
-    private IEnumerator launchDeath()
+    private IEnumerator LaunchDeath()
     {
         // The ragdoll stays on screen for 3 seconds before it is recycled.
         yield return new WaitForSeconds(3f);

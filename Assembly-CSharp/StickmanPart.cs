@@ -32,8 +32,8 @@ public class StickmanPart : MonoBehaviour, IDamagable
     {
         // Captures the pose on enable. OnDisable puts it back, so a recycled ragdoll reassembles
         // in its starting pose.
-        startPos = base.transform.localPosition;
-        startRot = base.transform.localRotation;
+        startPos = transform.localPosition;
+        startRot = transform.localRotation;
         if (hinge != null)
         {
             hinge.enabled = true;
@@ -46,8 +46,8 @@ public class StickmanPart : MonoBehaviour, IDamagable
 
     private void OnDisable()
     {
-        base.transform.localPosition = startPos;
-        base.transform.localRotation = startRot;
+        transform.localPosition = startPos;
+        transform.localRotation = startRot;
     }
 
     public void SetDynamic()
@@ -99,19 +99,19 @@ public class StickmanPart : MonoBehaviour, IDamagable
         if (!disablePoints)
         {
             // The splatter is placed at this part's x, but at the prefab's own y, on z 0.
-            BloodSplatter.Spawn(new Vector3(base.transform.position.x, BloodSplatter.transform.position.y, 0f), BloodSplatter.transform.rotation);
+            BloodSplatter.Spawn(new Vector3(transform.position.x, BloodSplatter.transform.position.y, 0f), BloodSplatter.transform.rotation);
         }
         // SetDead is ignored once the stickman is dead, so tearing off several parts raises the
         // kill events only once.
         controller.SetDead(cal);
         // The integer Random.Range gives an impulse with x from -5 to 4 and y from 2 to 9.
-        myRig.AddForce(new Vector2(UnityEngine.Random.Range(-5, 5), (float)UnityEngine.Random.Range(2, 10)), ForceMode2D.Impulse);
+        myRig.AddForce(new Vector2(UnityEngine.Random.Range(-5, 5), UnityEngine.Random.Range(2, 10)), ForceMode2D.Impulse);
     }
 
     public void Damage(Vector2 hitPoint, Caliber myCal, int damage)
     {
         spriteHoleBlood.ApplyDamage(hitPoint);
-        blood.Spawn(base.transform.position);
+        blood.Spawn(transform.position);
         switch (currentPart)
         {
             case StickmanParts.Body:

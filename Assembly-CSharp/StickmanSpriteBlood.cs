@@ -7,7 +7,7 @@ public class StickmanSpriteBlood : MonoBehaviour
 {
     private Renderer rend;
     private MaterialPropertyBlock propBlock;
-    private int currenthole = 1;
+    private int currentHole = 1;
     private void OnEnable()
     {
         rend = GetComponent<Renderer>();
@@ -39,27 +39,26 @@ public class StickmanSpriteBlood : MonoBehaviour
         Vector2 pos = ComputePosition(hitPosition);
     
         rend.GetPropertyBlock(propBlock);
-        currenthole = propBlock.GetInt("CurrentHole");
+        currentHole = propBlock.GetInt("CurrentHole");
         // Positions are doubled normalized coordinates; the third value is a random 0..249.
-        propBlock.SetVector("PositionHole" + currenthole, new Vector4(pos.x * 2, pos.y * 2, Random.Range(0, 250), 1));
+        propBlock.SetVector("PositionHole" + currentHole, new Vector4(pos.x * 2, pos.y * 2, Random.Range(0, 250), 1));
         // Wraps after slot 12, so the thirteenth hit overwrites slot 1.
-        if (currenthole < 12)
+        if (currentHole < 12)
         {
-            currenthole++;
+            currentHole++;
         }
         else
         {
-            currenthole = 1;
+            currentHole = 1;
         }
-        propBlock.SetInt("CurrentHole", currenthole);
+        propBlock.SetInt("CurrentHole", currentHole);
         rend.SetPropertyBlock(propBlock);
     }
     private Vector2 ComputePosition(Vector2 hitPos)
     {
         // Local hit point divided by world bounds size, as absolute values; hits left or below the
         // pivot mirror onto the positive side.
-        Vector2 dz = new Vector2(Mathf.Abs(transform.InverseTransformPoint(hitPos).x / (rend.bounds.max.x-rend.bounds.min.x)),  Mathf.Abs(transform.InverseTransformPoint(hitPos).y / (rend.bounds.max.y - rend.bounds.min.y)));
-        return dz;
+        return new Vector2(Mathf.Abs(transform.InverseTransformPoint(hitPos).x / (rend.bounds.max.x-rend.bounds.min.x)),  Mathf.Abs(transform.InverseTransformPoint(hitPos).y / (rend.bounds.max.y - rend.bounds.min.y)));
     }
 
 }

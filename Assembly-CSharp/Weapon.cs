@@ -44,66 +44,66 @@ public class Weapon : MonoBehaviour
     /// Keys are the weapon name plus "Bought", as WeaponData.IsBought builds them. A stored value
     /// other than 1, or a WeaponName not listed here, counts as not bought.
     /// </summary>
-    bool isBought(WeaponName index)
+    bool isBought(WeaponName weapon)
     {
-        bool isB = false;
-        switch (index)
+        bool bought = false;
+        switch (weapon)
         {
             case WeaponName.AK:
                 if (PlayerPrefs.GetInt("AKBought", 0) == 1)
                 {
-                    isB = true;
+                    bought = true;
                 }
                 break;
             case WeaponName.G37:
                 if (PlayerPrefs.GetInt("G37Bought", 0) == 1)
                 {
-                    isB = true;
+                    bought = true;
                 }
                 break;
             case WeaponName.Shotgun:
                 if (PlayerPrefs.GetInt("ShotgunBought", 0) == 1)
                 {
-                    isB = true;
+                    bought = true;
                 }
                 break;
             case WeaponName.DesertEagle:
                 if (PlayerPrefs.GetInt("DesertEagleBought", 0) == 1)
                 {
-                    isB = true;
+                    bought = true;
                 }
                 break;
             case WeaponName.Saiga12K:
                 if (PlayerPrefs.GetInt("Saiga12KBought", 0) == 1)
                 {
-                    isB = true;
+                    bought = true;
                 }
                 break;
             case WeaponName.SVD:
                 if (PlayerPrefs.GetInt("SVDBought", 0) == 1)
                 {
-                    isB = true;
+                    bought = true;
                 }
                 break;
             case WeaponName.MP5:
                 if (PlayerPrefs.GetInt("MP5Bought", 0) == 1)
                 {
-                    isB = true;
+                    bought = true;
                 }
                 break;
             case WeaponName.AssaultShotgun:
                 if (PlayerPrefs.GetInt("AssaultShotgunBought", 0) == 1)
                 {
-                    isB = true;
+                    bought = true;
                 }
                 break;
             case WeaponName.BarretM82:
                 if (PlayerPrefs.GetInt("BarretM82Bought", 0) == 1)
                 {
-                    isB = true;
+                    bought = true;
                 }
                 break;
         }
-        return isB;
+        return bought;
     }
 }

@@ -26,8 +26,8 @@ public class WeaponSoundController : MonoBehaviour
     {
         // The payload must be a WeaponData, or the cast throws. The next Play uses the new
         // weapon's clip.
-        WeaponData data1 = (WeaponData)data;
-        source.clip = data1.GetShootSound();
+        WeaponData weaponData = (WeaponData)data;
+        source.clip = weaponData.GetShootSound();
     }
 
     private void OnEnable()

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 public class WeaponViewController : MonoBehaviour
 {
 
-    SpriteRenderer weapon_s;
+    SpriteRenderer weaponRenderer;
     [SerializeField]
     GameObject Cross;
     [SerializeField]
@@ -12,7 +12,7 @@ public class WeaponViewController : MonoBehaviour
 
     private void Awake()
     {
-        weapon_s = GetComponent<SpriteRenderer>();
+        weaponRenderer = GetComponent<SpriteRenderer>();
     }
 
     /// <summary>
@@ -20,10 +20,10 @@ public class WeaponViewController : MonoBehaviour
     /// </summary>
     void OnWeaponChanged(object data)
     {
-        WeaponData data1 = (WeaponData)data;
-        weapon_s.sprite = data1.GetWeaponModel();
-        Cross.transform.localPosition = data1.GetCrossPosition();
-        weapon_icon.sprite = data1.GetBlackIcon();
+        WeaponData weaponData = (WeaponData)data;
+        weaponRenderer.sprite = weaponData.GetWeaponModel();
+        Cross.transform.localPosition = weaponData.GetCrossPosition();
+        weapon_icon.sprite = weaponData.GetBlackIcon();
     }
 
     /// <summary>
