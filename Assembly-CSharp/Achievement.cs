@@ -105,7 +105,7 @@ public class Achievement : MonoBehaviour, IAchievement {
 
     public bool isReceived()
     {
-        return now >= needed ? true : false;
+        return now >= needed;
     }
 
     public Sprite GetIcon()

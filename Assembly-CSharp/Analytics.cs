@@ -97,13 +97,11 @@ public class Analytics : MonoBehaviour
     private int GetStickmanKilled()
     {
         // A key that was never written reads as 0.
-        int stickmenKilled = PlayerPrefs.GetInt("OnStickmanKilled6", 0);
-        return stickmenKilled;
+        return PlayerPrefs.GetInt("OnStickmanKilled6", 0);
     }
 
     private int GetStickmanHeadshot()
     {
-        int stickmenHeadshot = PlayerPrefs.GetInt("OnStickmanHeadshot6", 0);
-        return stickmenHeadshot;
+        return PlayerPrefs.GetInt("OnStickmanHeadshot6", 0);
     }
 }

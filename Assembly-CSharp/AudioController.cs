@@ -37,13 +37,11 @@ public class AudioController
     /// </summary>
     public static bool IsSoundEnabled()
     {
-        int isSound = PlayerPrefs.GetInt("Sound", 1);
-        return isSound == 1 ? true : false;
+        return PlayerPrefs.GetInt("Sound", 1) == 1;
     }
 
     public static bool IsAudioEnabled()
     {
-        int isAudio = PlayerPrefs.GetInt("Audio", 1);
-        return isAudio == 1 ? true : false;
+        return PlayerPrefs.GetInt("Audio", 1) == 1;
     }
 }

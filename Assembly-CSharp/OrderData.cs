@@ -24,10 +24,10 @@ public class OrderData : MonoBehaviour, IOrder {
     private void OnEnable() {
         LoadData();
         // Listens even while not Active; OnEventDone ignores events in that case.
-        EventManager.AddListener(OrderEventName, new EventHandler(OnEventDone));
+        EventManager.AddListener(OrderEventName, OnEventDone);
     }
     private void OnDisable() {
-        EventManager.RemoveListener(OrderEventName, new EventHandler(OnEventDone));
+        EventManager.RemoveListener(OrderEventName, OnEventDone);
     }
 
     private void OnDone() {
@@ -42,7 +42,7 @@ public class OrderData : MonoBehaviour, IOrder {
     }
     public void SetInactive() {
         if (currentState == OrderState.Active) {
-            EventManager.RemoveListener(OrderEventName, new EventHandler(OnEventDone));
+            EventManager.RemoveListener(OrderEventName, OnEventDone);
         }
         // The count is cleared too, so an order picked again on a later day starts from zero.
         now = 0;

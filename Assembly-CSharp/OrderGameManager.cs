@@ -14,7 +14,7 @@ public class OrderGameManager : MonoBehaviour {
 
     private void OnEnable() {
         anim = GetComponent<Animator>();
-        EventManager.AddListener("OnOrderDone", new EventHandlerArg(OnEventDone));
+        EventManager.AddListener("OnOrderDone", OnEventDone);
     }
 
     private void OnEventDone(object obj) {
@@ -30,6 +30,6 @@ public class OrderGameManager : MonoBehaviour {
     }
 
     private void OnDisable() {
-        EventManager.RemoveListener("OnOrderDone", new EventHandlerArg(OnEventDone));
+        EventManager.RemoveListener("OnOrderDone", OnEventDone);
     }
 }

@@ -33,10 +33,10 @@ public class SOBarretM82 : MonoBehaviour, ISuperOrder {
     private void OnEnable() {
         LoadData();
         // The handler receives the score as its argument.
-        EventManager.AddListener(OrderEventName, new EventHandlerArg(OnEventDone));
+        EventManager.AddListener(OrderEventName, OnEventDone);
     }
     private void OnDisable() {
-        EventManager.RemoveListener(OrderEventName, new EventHandlerArg(OnEventDone));
+        EventManager.RemoveListener(OrderEventName, OnEventDone);
     }
 
     private void OnDone() {
@@ -54,15 +54,13 @@ public class SOBarretM82 : MonoBehaviour, ISuperOrder {
     }
     public void SetInactive() {
         if (currentState == SuperOrderState.Active) {
-            EventManager.RemoveListener(OrderEventName, new EventHandlerArg(OnEventDone));
+            EventManager.RemoveListener(OrderEventName, OnEventDone);
         }
         // A non-repeatable order that is Done stays Done through a reset; otherwise it goes back
         // to Inactive.
         if (!isRepeatable) {
             if (currentState == SuperOrderState.Active) {
                 currentState = SuperOrderState.Inactive;
-            } else if (currentState == SuperOrderState.Done) {
-                currentState = SuperOrderState.Done;
             }
         } else {
             currentState = SuperOrderState.Inactive;

@@ -35,10 +35,10 @@ public class SOData : MonoBehaviour, ISuperOrder {
 
     private void OnEnable() {
         LoadData();
-        EventManager.AddListener(OrderEventName, new EventHandler(OnEventDone));
+        EventManager.AddListener(OrderEventName, OnEventDone);
     }
     private void OnDisable() {
-        EventManager.RemoveListener(OrderEventName, new EventHandler(OnEventDone));
+        EventManager.RemoveListener(OrderEventName, OnEventDone);
     }
 
     private void OnDone() {
@@ -53,7 +53,7 @@ public class SOData : MonoBehaviour, ISuperOrder {
     }
     public void SetInactive() {
         if (currentState == SuperOrderState.Active) {
-            EventManager.RemoveListener(OrderEventName, new EventHandler(OnEventDone));
+            EventManager.RemoveListener(OrderEventName, OnEventDone);
         }
         // A non-repeatable order that is Done stays Done through a reset; the count starts again.
         if (isRepeatable || currentState != SuperOrderState.Done) {

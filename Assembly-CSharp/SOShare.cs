@@ -31,10 +31,10 @@ public class SOShare : MonoBehaviour, ISuperOrder {
 
     private void OnEnable() {
         LoadData();
-        EventManager.AddListener(OrderEventName, new EventHandler(OnEventDone));
+        EventManager.AddListener(OrderEventName, OnEventDone);
     }
     private void OnDisable() {
-        EventManager.RemoveListener(OrderEventName, new EventHandler(OnEventDone));
+        EventManager.RemoveListener(OrderEventName, OnEventDone);
     }
 
     private void OnDone() {
@@ -53,14 +53,12 @@ public class SOShare : MonoBehaviour, ISuperOrder {
     }
     public void SetInactive() {
         if (currentState == SuperOrderState.Active) {
-            EventManager.RemoveListener(OrderEventName, new EventHandler(OnEventDone));
+            EventManager.RemoveListener(OrderEventName, OnEventDone);
         }
         // A finished non-repeatable share order stays Done across resets.
         if (!isRepeatable) {
             if (currentState == SuperOrderState.Active) {
                 currentState = SuperOrderState.Inactive;
-            } else if (currentState == SuperOrderState.Done) {
-                currentState = SuperOrderState.Done;
             }
         } else {
             currentState = SuperOrderState.Inactive;

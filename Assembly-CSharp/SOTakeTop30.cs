@@ -87,8 +87,6 @@ public class SOTakeTop30 : MonoBehaviour, ISuperOrder
         {
             if (currentState == SuperOrderState.Active)
                 currentState = SuperOrderState.Inactive;
-            else if (currentState == SuperOrderState.Done)
-                currentState = SuperOrderState.Done;
         }
         else
             currentState = SuperOrderState.Inactive;
@@ -204,7 +202,7 @@ public class SOTakeTop30 : MonoBehaviour, ISuperOrder
 
     public bool isReceived()
     {
-        return now >= needed ? true : false;
+        return now >= needed;
     }
 
     public int GetReward()

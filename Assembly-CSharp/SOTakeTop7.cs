@@ -84,8 +84,6 @@ public class SOTakeTop7 : MonoBehaviour, ISuperOrder
         {
             if (currentState == SuperOrderState.Active)
                 currentState = SuperOrderState.Inactive;
-            else if (currentState == SuperOrderState.Done)
-                currentState = SuperOrderState.Done;
         }
         else
             currentState = SuperOrderState.Inactive;
@@ -199,7 +197,7 @@ public class SOTakeTop7 : MonoBehaviour, ISuperOrder
 
     public bool isReceived()
     {
-        return now >= needed ? true : false;
+        return now >= needed;
     }
 
     public int GetReward()

@@ -11,8 +11,6 @@ public class SensitivityController : MonoBehaviour
     public static int GetSensivity()
     {
         // Returns 2 until a value has been stored.
-        int sens = PlayerPrefs.GetInt("Sensivity", 2);
-
-        return sens;
+        return PlayerPrefs.GetInt("Sensivity", 2);
     }
 }

@@ -49,8 +49,7 @@ public class SuperOrderController : MonoBehaviour {
         int month = PlayerPrefs.GetInt("month", 11);
         int day = PlayerPrefs.GetInt("day", 15);
 
-        DateTime yesterday = new DateTime(year,month,day);
-        return yesterday;
+        return new DateTime(year, month, day);
     }
 
     private void SetYesterday(DateTime today)

@@ -26,9 +26,7 @@ public class VideoButton : MonoBehaviour
 
     IEnumerator waitForVideoLoaded()
     {
-        yield return new WaitUntil(() => {
-            bool r = true;
-            return AdsManager.current.isVideoLoaded() == r; });
+        yield return new WaitUntil(() => AdsManager.current.isVideoLoaded());
         text.enabled = true;
         butt.enabled = true;
         buttIm.enabled = true;
