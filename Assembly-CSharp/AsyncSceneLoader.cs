@@ -13,25 +13,24 @@ public class AsyncSceneLoader : MonoBehaviour
         LoadScene(PlayerPrefs.GetString("nextLevel"));
     }
 
-    public void LoadScene(string sceneIndex)
+    public void LoadScene(string sceneName)
     {
-        StartCoroutine(playScene(sceneIndex));
+        StartCoroutine(playScene(sceneName));
     }
 
-    IEnumerator LoadAsync(string sceneIndex)
+    IEnumerator LoadAsync(string sceneName)
     {
-        AsyncOperation operation = SceneManager.LoadSceneAsync(sceneIndex);
+        AsyncOperation operation = SceneManager.LoadSceneAsync(sceneName);
         while (!operation.isDone)
         {
-            float progress = Mathf.Clamp01(operation.progress / 0.9f);
             yield return null;
         }
     }
 
-    IEnumerator playScene(string index)
+    IEnumerator playScene(string sceneName)
     {
         // Holds the loading screen two seconds before loading starts.
         yield return new WaitForSeconds(2f);
-        StartCoroutine(LoadAsync(index));
+        StartCoroutine(LoadAsync(sceneName));
     }
 }

@@ -51,7 +51,7 @@ public class Bottle : MonoBehaviour {
            up.Damage(Vector2.zero, Caliber.Cal_12, 10);
        }
 
-       StartCoroutine(respawn());
+       StartCoroutine(RespawnAfterDelay());
    }
 
    /// <summary>
@@ -72,7 +72,7 @@ public class Bottle : MonoBehaviour {
    }
 
 
-    IEnumerator respawn()
+    IEnumerator RespawnAfterDelay()
    {
        yield return new WaitForSeconds(7f);
        Respawn();

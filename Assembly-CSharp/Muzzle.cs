@@ -17,8 +17,8 @@ public class Muzzle : MonoBehaviour {
     /// point.
     /// </summary>
     void OnWeaponChanged(object data) {
-        WeaponData mdata = (WeaponData)data;
-        transform.localPosition = mdata.GetMuzzlePosition();
+        WeaponData weaponData = (WeaponData)data;
+        transform.localPosition = weaponData.GetMuzzlePosition();
     }
 
     void OnEnable() {

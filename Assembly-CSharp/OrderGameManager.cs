@@ -20,8 +20,7 @@ public class OrderGameManager : MonoBehaviour {
     private void OnEventDone(object obj) {
         // The argument is the description string sent with "OnOrderDone"; any other type throws on
         // this cast.
-        String Description_EN = (String)obj;
-        this.Description.text = Description_EN;
+        Description.text = (String)obj;
         PlayAnimation();
     }
 

@@ -53,9 +53,9 @@ public class Poll : MonoBehaviour
     /// <summary>
     /// The outcome is only logged; nothing else depends on it.
     /// </summary>
-    IEnumerator SendResult(string URL, string name)
+    IEnumerator SendResult(string baseUrl, string answer)
     {
-        string url = URL + name;
+        string url = baseUrl + answer;
 
         WWW www = new WWW(url);
 

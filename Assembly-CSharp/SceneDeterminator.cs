@@ -12,9 +12,9 @@ public class SceneDeterminator : MonoBehaviour
     /// </summary>
     void DetermineScene()
     {
-        string name = SceneManager.GetActiveScene().name;
+        string sceneName = SceneManager.GetActiveScene().name;
 
-        switch (name)
+        switch (sceneName)
         {
             case "Menu":
             {

@@ -28,11 +28,11 @@ public class SmallLeaderboard : MonoBehaviour
     /// <summary>
     /// Opens the panel and fills in the name and score; the score is shown as plain decimal text.
     /// </summary>
-    public void OpenResults(string name, int score)
+    public void OpenResults(string playerName, int score)
     {
         OpenGUI();
 
-        nameT.text = name;
+        nameT.text = playerName;
 
         scoreT.text = "" + score;
     }

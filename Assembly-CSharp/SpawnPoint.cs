@@ -4,7 +4,7 @@ public class SpawnPoint : MonoBehaviour
 {
     [SerializeField] GameObject[] stickmans;
 
-    float tempTime;
+    float timeToNextSpawn;
 
     [SerializeField] bool IsSpawnToRight;
 
@@ -14,14 +14,14 @@ public class SpawnPoint : MonoBehaviour
 
     void Update()
     {
-        if(tempTime > 0)
+        if(timeToNextSpawn > 0)
         {
-            tempTime -= Time.deltaTime;
+            timeToNextSpawn -= Time.deltaTime;
         }
         else
         {
             // Integer Random.Range excludes the maximum, so the wait is 2, 3 or 4 seconds.
-            tempTime = Random.Range(2, 5);
+            timeToNextSpawn = Random.Range(2, 5);
 
             SpawnRandomStickman();
         }

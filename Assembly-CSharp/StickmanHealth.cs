@@ -58,9 +58,9 @@ public class StickmanHealth : MonoBehaviour
         EventManager.Invoke("OnHeadExploded");
     }
 
-    public void ReduceHealth(int health, Caliber cal)
+    public void ReduceHealth(int damage, Caliber cal)
     {
-        Health -= health;
+        Health -= damage;
         // Death needs health below zero. Exactly zero only plays Injure; for example, 100 - 100 =
         // 0 leaves the figure alive.
         if (Health < 0)

@@ -115,7 +115,7 @@ public class StickmanMove : MonoBehaviour, IRecyclable
         else if (!launch)
         {
             launch = true;
-            StartCoroutine(LaunchDeath());
+            StartCoroutine(launchDeath());
         }
     }
 
@@ -148,7 +148,7 @@ public class StickmanMove : MonoBehaviour, IRecyclable
         Turn();
     }
 
-    private IEnumerator LaunchDeath()
+    private IEnumerator launchDeath()
     {
         // The ragdoll stays on screen for 3 seconds before it is recycled.
         yield return new WaitForSeconds(3f);

@@ -14,7 +14,7 @@ public class SuperOrderView : MonoBehaviour {
     {
         GUI.SetActive(true);
         //display
-        DisplayOrders(SuperOrderController.instance.GetActiveSuperOrder());
+        DisplayOrder(SuperOrderController.instance.GetActiveSuperOrder());
     }
 
     public void CloseGUI()
@@ -22,7 +22,7 @@ public class SuperOrderView : MonoBehaviour {
         GUI.SetActive(false);
     }
 
-    private void DisplayOrders(ISuperOrder activeOrder)
+    private void DisplayOrder(ISuperOrder activeOrder)
     {
         // Nothing is refreshed when no order is active, so the panel keeps earlier content.
         if(activeOrder!=null) { 

@@ -18,9 +18,9 @@ public class TextLeaderboardHandler : MonoBehaviour
     /// currentTime is saved as a number, so reordering these entries changes which list existing
     /// scenes show.
     /// </summary>
-    enum Type { SevenDays=0, ThreeHundredDays=1, ForAllTime=2, Top5=3 }
+    enum Period { SevenDays=0, ThreeHundredDays=1, ForAllTime=2, Top5=3 }
     [SerializeField]
-    Type currentTime = 0;
+    Period currentTime = 0;
     // Start is called before the first frame update
     void Start()
     {
@@ -28,16 +28,16 @@ public class TextLeaderboardHandler : MonoBehaviour
         // changes to the list are not shown.
         switch (currentTime)
         {
-            case Type.ForAllTime:
+            case Period.ForAllTime:
                 StartCoroutine(StartForAllTime());
                 break;
-            case Type.SevenDays:
+            case Period.SevenDays:
                 StartCoroutine(StartFor7());
                 break;
-            case Type.ThreeHundredDays:
+            case Period.ThreeHundredDays:
                 StartCoroutine(StartFor30());
                 break;
-            case Type.Top5:
+            case Period.Top5:
                 StartCoroutine(StartForTop5());
                 break;
         }

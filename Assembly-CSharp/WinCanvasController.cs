@@ -76,15 +76,15 @@ public class WinCanvasController : MonoBehaviour
         Money_Text.text = "+" + Score / 10 + "$";
         ScoreNum = Score;
 
-        int total = (int)((Score / 10) * ComputeBonusPercent());
-        Bonus_Text.text = "+" + total + "$";
+        int bonusMoney = (int)((Score / 10) * ComputeBonusPercent());
+        Bonus_Text.text = "+" + bonusMoney + "$";
 
         SumEarntMoney = Score / 10;
-        SumEarntMoney += total;
+        SumEarntMoney += bonusMoney;
 
         // Added in two calls. Together they equal SumEarntMoney.
         MoneyManager.instance.AddMoney(Score / 10);
-        MoneyManager.instance.AddMoney(total);
+        MoneyManager.instance.AddMoney(bonusMoney);
 
         // Raised twice, once without arguments and once with the score, so listeners of either
         // form are reached.
@@ -97,11 +97,7 @@ public class WinCanvasController : MonoBehaviour
     /// </summary>
     private float ComputeBonusPercent()
     {
-        Bonus bonus = this.GetComponent<Bonus>();
-        float val = bonus.GetBonus();
-
-        float percent = val / 100.0f;
-        return percent;
+        return GetComponent<Bonus>().GetBonus() / 100.0f;
     }
 
     public void Send()

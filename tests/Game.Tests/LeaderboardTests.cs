@@ -77,7 +77,7 @@ public class LeaderboardTests : EngineTest, IClassFixture<BoardServer>
 
     private static void Board(string name, int time, Text[] names, Text[] scores)
     {
-        Type kind = typeof(TextLeaderboardHandler).GetNestedType("Type", BindingFlags.NonPublic);
+        Type kind = typeof(TextLeaderboardHandler).GetNestedType("Period", BindingFlags.NonPublic);
         Add<TextLeaderboardHandler>(name, "names", names, "scores", scores, "currentTime", Enum.ToObject(kind, time));
     }
 
