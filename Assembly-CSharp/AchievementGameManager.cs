@@ -22,9 +22,9 @@ public class AchievementGameManager : MonoBehaviour {
     private void OnEventDone(object obj)
     {
         // The event payload must be AchievementData or the cast throws.
-        AchievementData ad = (AchievementData)obj;
-        Icon_Achievement.sprite = ad.Icon;
-        Description.text = ad.Description;
+        AchievementData achievement = (AchievementData)obj;
+        Icon_Achievement.sprite = achievement.Icon;
+        Description.text = achievement.Description;
         PlayAnimation();
 
     }

@@ -6,7 +6,7 @@ public class BlurController : MonoBehaviour
 
     void Start()
     {
-        blur = this.GetComponent<SuperBlur.SuperBlur>();
+        blur = GetComponent<SuperBlur.SuperBlur>();
     }
 
 

@@ -209,9 +209,6 @@ public class ConfirmBuyScreen : MonoBehaviour
                     // in the scene.
                     FindObjectOfType<ShopController>().CloseShop();
                 }
-                else
-                {
-                }
                 break;
             case WeaponName.G37:
                 if (MoneyManager.instance.LoadMoney() >= 500)
@@ -221,9 +218,6 @@ public class ConfirmBuyScreen : MonoBehaviour
                     MoneyManager.instance.AddMoney(-500);
                     MoneyManager.instance.DisplayMoney();
                     FindObjectOfType<ShopController>().CloseShop();
-                }
-                else
-                {
                 }
                 break;
             case WeaponName.Shotgun:
@@ -236,9 +230,6 @@ public class ConfirmBuyScreen : MonoBehaviour
 
                     FindObjectOfType<ShopController>().CloseShop();
                 }
-                else
-                {
-                }
                 break;
             case WeaponName.DesertEagle:
                 if (MoneyManager.instance.LoadMoney() >= 75)
@@ -249,9 +240,6 @@ public class ConfirmBuyScreen : MonoBehaviour
                     MoneyManager.instance.DisplayMoney();
 
                     FindObjectOfType<ShopController>().CloseShop();
-                }
-                else
-                {
                 }
                 break;
             case WeaponName.Saiga12K:
@@ -264,9 +252,6 @@ public class ConfirmBuyScreen : MonoBehaviour
 
                     FindObjectOfType<ShopController>().CloseShop();
                 }
-                else
-                {
-                }
                 break;
             case WeaponName.SVD:
                 if (MoneyManager.instance.LoadMoney() >= 3000)
@@ -277,9 +262,6 @@ public class ConfirmBuyScreen : MonoBehaviour
                     MoneyManager.instance.DisplayMoney();
 
                     FindObjectOfType<ShopController>().CloseShop();
-                }
-                else
-                {
                 }
                 break;
             case WeaponName.MP5:
@@ -292,9 +274,6 @@ public class ConfirmBuyScreen : MonoBehaviour
 
                     FindObjectOfType<ShopController>().CloseShop();
                 }
-                else
-                {
-                }
                 break;
             case WeaponName.AssaultShotgun:
                 if (MoneyManager.instance.LoadMoney() >= 7500)
@@ -306,9 +285,6 @@ public class ConfirmBuyScreen : MonoBehaviour
 
                     FindObjectOfType<ShopController>().CloseShop();
                 }
-                else
-                {
-                }
                 break;
             case WeaponName.BarretM82:
                 if (MoneyManager.instance.LoadMoney() >= 20000)
@@ -319,9 +295,6 @@ public class ConfirmBuyScreen : MonoBehaviour
                     MoneyManager.instance.DisplayMoney();
 
                     FindObjectOfType<ShopController>().CloseShop();
-                }
-                else
-                {
                 }
                 break;
             default:

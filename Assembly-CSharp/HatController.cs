@@ -39,7 +39,7 @@ public class HatController : MonoBehaviour {
                 currentHat = HatType.Cyllinder;
                 break;
             case 4:
-                currentHat = HatType.Army; ;
+                currentHat = HatType.Army;
                 break;
             case 5:
                 currentHat = HatType.Cop;

@@ -16,7 +16,7 @@ public class OrderModel : MonoBehaviour {
     /// gives "50$" and 2 of 5 gives "2/5".
     /// </summary>
     public void Display(String description,int now, int needed, int reward, bool isDone) {
-        this.Description.text = description;
+        Description.text = description;
         if (isDone) {
             Toggle.SetActive(true);
         } else {
